@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+using System.Drawing;
+
+namespace LongGame
+{
+    // 火焰類別
+    public class CFire
+    {
+        public List<Rectangle> rcS=new List<Rectangle>();
+        /// <summary>
+        /// The ints and rcD stay zero until the caller sets them.
+        /// </summary>
+        public int F, X, Y, Distance, Direction;
+        public Rectangle rcD;
+    }
+}
