@@ -9,6 +9,7 @@ namespace LongGame
     {
         public Form1()
         {
+            InitializeComponent();
             //пускаем во весь экран
             this.WindowState = FormWindowState.Maximized;
             this.Load         += new EventHandler(Form1_Load);
