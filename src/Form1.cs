@@ -125,7 +125,8 @@ namespace LongGame
             }
             if (e.KeyCode == Keys.Down)
             {
-                pEnemy.isWalk += 1;
+                if (pEnemy.isWalk < pEnemy.Walk.Count - 1)
+                    pEnemy.isWalk += 1;
             }
             if (e.KeyCode == Keys.Space)
                 if (pHero.isJumb == 0)
@@ -488,7 +489,7 @@ namespace LongGame
                 for (i = 0; i < 3; i++)
                 {
                     pFire.rcS.Add(new Rectangle(imFire2.Width - X, Y, imFire2.Width / 6, imFire2.Height));
-                    X -= imFire2.Width / 6 + 2;
+                    X += imFire2.Width / 6 + 2;
                 }
                 NFire.Add(pFire);
             }
@@ -592,7 +593,7 @@ namespace LongGame
                 else
                 {
                     pHero.rcD.Y += 30;
-                    pHero.Y -= 30;
+                    pHero.Y += 30;
                 }
                 pHero.F += 1;
             } 
@@ -638,6 +639,7 @@ namespace LongGame
                 {
                     CreateExp(i);
                     NFire.RemoveAt(i);
+                    i--;
                 }
                 else
                 {
@@ -662,8 +664,8 @@ namespace LongGame
                     for (j = 0; j < Enemy.Count; j++)
                     {
                         // Enemies already in the hurt state (F 4) cannot be hit again until the
-                        // hurt sequence ends.
-                        if (Enemy[j].F != 4)
+                        // hurt sequence ends, nor can a dying enemy (F 5).
+                        if (Enemy[j].F != 4 && Enemy[j].F != 5)
                         {
                             // The hit test checks only the fireball's bottom-right corner against
                             // the enemy's first walk frame bounds.
@@ -672,6 +674,7 @@ namespace LongGame
                             {
                                 CreateExp(i);
                                 NFire.RemoveAt(i);
+                                i--;
                                 Enemy[j].F = 4;
                                 break;
                             }
@@ -736,8 +739,8 @@ namespace LongGame
                         // A hero standing exactly on the lift top is carried with it. This is an
                         // exact-equality test, so any misalignment stops the carry.
                         if (pHero.rcD.Y == (Elevators[i].Y - pHero.rcD.Height) &&
-                            (((pHero.X >= Elevators[i].X) && (pHero.X <= (Elevators[i].X + Elevators[i].W))) ||
-                             (((pHero.X + pHero.rcD.Width) >= Elevators[i].X) && (pHero.X <= (Elevators[i].X + Elevators[i].W))))
+                            (((pHero.rcD.X >= Elevators[i].X) && (pHero.rcD.X <= (Elevators[i].X + Elevators[i].W))) ||
+                             (((pHero.rcD.X + pHero.rcD.Width) >= Elevators[i].X) && (pHero.rcD.X <= (Elevators[i].X + Elevators[i].W))))
                             )
                         {
                             pHero.rcD.Y -= 5;
@@ -778,8 +781,8 @@ namespace LongGame
                 for (i = 0; i < Elevators.Count; i++)
                 {
                     // Landing on a lift happens only while falling (frames 25 or 26) and snaps the
-                    // hero's feet to the lift top. The first overlapping lift ends the search
-                    // either way.
+                    // hero's feet to the lift top. A hero already standing on the top stays there.
+                    // The first overlapping lift ends the search either way.
                     if ((pHero.rcD.Y + pHero.rcD.Height >= Elevators[i].Y) &&
                         ((((pHero.rcD.X >= Elevators[i].X) && (pHero.rcD.X <= (Elevators[i].X +  Elevators[i].W))) ||
                          (((pHero.rcD.X + pHero.rcD.Width) >= Elevators[i].X) && (pHero.rcD.X <= (Elevators[i].X + Elevators[i].W))))))
@@ -792,6 +795,8 @@ namespace LongGame
                             pHero.F = pHero.OldFlag;
                             ex = 1;
                         }
+                        if (pHero.rcD.Y + pHero.rcD.Height == Elevators[i].Y)
+                            ex = 1;
                         break;
                     }
                 }
@@ -1047,10 +1052,12 @@ namespace LongGame
             Graphics g = Graphics.FromImage(off);
             //вызываем событие отрисовки сцен
             DrawScene(g);
+            g.Dispose();
             // The finished frame is copied in one DrawImage to avoid flicker from drawing the
             // pieces directly on screen.
             Graphics g1 = this.CreateGraphics();
             g1.DrawImage(off, 0, 0);
+            g1.Dispose();
         }
         #endregion
     }

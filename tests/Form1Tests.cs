@@ -292,6 +292,15 @@ namespace LongGame.Tests
             TickUntil(() => enemy.F != 4);
             Assert.Equal(5, enemy.F);
             Assert.Contains(enemy, enemies);
+
+            // A dying enemy lets the next shot pass too.
+            Key(Keys.F, true);
+            Step();
+            Key(Keys.F, false);
+            fires[0].rcD.X = enemy.X - 40;
+            Tick();
+            Assert.Single(fires);
+            Assert.Equal(5, enemy.F);
             TickUntil(() => !enemies.Contains(enemy));
         }
 
@@ -307,12 +316,11 @@ namespace LongGame.Tests
                 int y = n <= 40 ? 400 - 5 * n : n == 41 ? 200 : 200 + 5 * (n - 41);
                 Assert.Equal(y, lifts[0].Y);
                 Assert.Equal(600 - y, lifts[1].Y);
-                // Standing on the lift the hero drops 20 px every other tick and is put back
-                // onto the lift's top on the next.
+                // From then on the hero stands on the lift's top and rides it.
                 if (n >= 13)
                 {
-                    Assert.Equal(n % 2 == 1 ? 0 : 25, hero.F);
-                    Assert.Equal(n % 2 == 1 ? y : y + 20, hero.rcD.Bottom);
+                    Assert.Equal(0, hero.F);
+                    Assert.Equal(y, hero.rcD.Bottom);
                 }
             }
         }
@@ -346,6 +354,15 @@ namespace LongGame.Tests
             Key(Keys.Up, true);
             Assert.Equal(0, last.F);
             Assert.Equal(0, last.isWalk);
+
+            // The walk stops at its last frame, where the next enemy step turns the patrol.
+            for (int n = 0; n < 12; n++)
+            {
+                Key(Keys.Down, true);
+            }
+            Assert.Equal(10, last.isWalk);
+            Tick();
+            Assert.Equal(1, last.F);
         }
     }
 }
