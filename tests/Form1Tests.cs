@@ -80,6 +80,17 @@ namespace LongGame.Tests
             TickUntil(() => hero.F == 0 && hero.rcD.Bottom >= Floor);
         }
 
+        // Fires one shot and puts it just short of the enemy, so that the next tick's move
+        // reaches it.
+        void ShootAt(CEnemy enemy)
+        {
+            Key(Keys.F, true);
+            Step();
+            Key(Keys.F, false);
+            Get<List<CFire>>("NFire")[0].rcD.X = enemy.X - 40;
+            Tick();
+        }
+
         [Fact]
         public void StartBuildsTheLevelAndDropsTheHeroOntoTheFloor()
         {
@@ -270,11 +281,7 @@ namespace LongGame.Tests
             Assert.Equal(4, enemy.F);
 
             // A hurt enemy lets the next shot pass.
-            Key(Keys.F, true);
-            Step();
-            Key(Keys.F, false);
-            fires[0].rcD.X = enemy.X - 40;
-            Tick();
+            ShootAt(enemy);
             Assert.Single(fires);
             Assert.Equal(4, enemy.F);
             fires.Clear();
@@ -283,22 +290,14 @@ namespace LongGame.Tests
             Assert.Equal(1, enemy.isLive);
             Assert.Equal(enemy.Direction == -1 ? 0 : 2, enemy.F);
 
-            Key(Keys.F, true);
-            Step();
-            Key(Keys.F, false);
-            fires[0].rcD.X = enemy.X - 40;
-            Tick();
+            ShootAt(enemy);
             Assert.Equal(4, enemy.F);
             TickUntil(() => enemy.F != 4);
             Assert.Equal(5, enemy.F);
             Assert.Contains(enemy, enemies);
 
             // A dying enemy lets the next shot pass too.
-            Key(Keys.F, true);
-            Step();
-            Key(Keys.F, false);
-            fires[0].rcD.X = enemy.X - 40;
-            Tick();
+            ShootAt(enemy);
             Assert.Single(fires);
             Assert.Equal(5, enemy.F);
             TickUntil(() => !enemies.Contains(enemy));
