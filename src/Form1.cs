@@ -185,6 +185,7 @@ namespace LongGame
                         if (Enemy[i].Dead.Count == Enemy[i].isDead)
                         {
                             Enemy.RemoveAt(i);
+                            i--;
                         }
                     }
                 }
@@ -533,6 +534,7 @@ namespace LongGame
                 if (Exps[i].F == 7)
                 {
                     Exps.RemoveAt(i);
+                    i--;
                 }
                 else Exps[i].F += 1;
 
