@@ -12,7 +12,7 @@ namespace LongGame
         /// <summary>
         /// These are plain ints that start at zero; nothing here limits them to 0 or 1.
         /// </summary>
-        public int F, X, Y, isLeft, isRight, isJumb, isUp, isDown, ithMap, OnGround, isFire, OldFlag;
+        public int F, X, Y, isLeft, isRight, isJump, isUp, isDown, ithMap, OnGround, isFire, OldFlag;
         public Rectangle rcD;
     }
 }

@@ -129,9 +129,9 @@ namespace LongGame
                     pEnemy.isWalk += 1;
             }
             if (e.KeyCode == Keys.Space)
-                if (pHero.isJumb == 0)
+                if (pHero.isJump == 0)
                 {
-                    pHero.isJumb = 1;
+                    pHero.isJump = 1;
                     pHero.F = 17;
                 }
             if (e.KeyCode == Keys.F)
@@ -264,12 +264,12 @@ namespace LongGame
                     HeroMoveLeft();
                 }
                 //если перемещение вверх + шаг прыжка
-                if (pHero.isJumb == 1)
-                    HeroJumbUp();
+                if (pHero.isJump == 1)
+                    HeroJumpUp();
 
             }
             //если герой не в прыжке и не на земле
-            if (pHero.isJumb == 0 && pHero.OnGround == 0)
+            if (pHero.isJump == 0 && pHero.OnGround == 0)
                 CheckGround();
             //если список взрывов не пустой, выполняем метод
             if (Exps.Count != 0)
@@ -359,7 +359,7 @@ namespace LongGame
                 X -= 57;
             }
 
-            // Indices 18-26 are the jump frames, with hand-measured widths and offsets. HeroJumbUp
+            // Indices 18-26 are the jump frames, with hand-measured widths and offsets. HeroJumpUp
             // and CheckGround depend on 25 and 26 being the last two.
             X = 149;
             pHero.rcS.Add(new Rectangle(X, 1128, 51, 50));
@@ -580,7 +580,7 @@ namespace LongGame
             }
             else pHero.F = 10;
         }
-        void HeroJumbUp()
+        void HeroJumpUp()
         {
             pHero.OnGround = 0; //Заняты прыжком
             // Frames 17-22 raise the hero 30 px per step, six steps making 180 px. Frames 23-25
@@ -602,7 +602,7 @@ namespace LongGame
             else 
             {
                 pHero.F = pHero.OldFlag;
-                pHero.isJumb = 0; //Вышли из прыжка
+                pHero.isJump = 0; //Вышли из прыжка
             }
         }
         /// <summary>

@@ -199,7 +199,7 @@ namespace LongGame.Tests
             Assert.Equal(y - 90, hero.rcD.Y);
             // The next step leaves the jump, and the fall starts on the same tick.
             Step();
-            Assert.Equal(0, hero.isJumb);
+            Assert.Equal(0, hero.isJump);
             Assert.Equal(y - 70, hero.rcD.Y);
             Assert.Equal(25, hero.F);
             while (hero.rcD.Bottom < Floor)
