@@ -11,10 +11,10 @@ namespace LongGame
         /// here selects a list.
         /// </summary>
         public List<Image> Walk=new List<Image>();
-        public List<Image> Ideal=new List<Image>();
+        public List<Image> Idle=new List<Image>();
         public List<Image> Attack=new List<Image>();
         public List<Image> Dead=new List<Image>();
         public List<Image> Hurt=new List<Image>();
-        public int X, Y, F, Direction, isAttack, isDead, isHurt, isIdeal, isWalk, isLive;
+        public int X, Y, F, Direction, isAttack, isDead, isHurt, isIdle, isWalk, isLive;
     }
 }

@@ -171,7 +171,7 @@ namespace LongGame
                                     Enemy[i].F = 0;
                                 else
                                     Enemy[i].F = 2;
-                                Enemy[i].isIdeal = 0;
+                                Enemy[i].isIdle = 0;
                                 Enemy[i].isWalk = 0;
                                 Enemy[i].isHurt = 0;
                             }
@@ -836,7 +836,7 @@ namespace LongGame
                 pEnemy.isAttack = 0;
                 pEnemy.isDead = -1;
                 pEnemy.isHurt = 0;
-                pEnemy.isIdeal = 0;
+                pEnemy.isIdle = 0;
                 pEnemy.isWalk = 0;
                 pEnemy.isLive = 2;
                 pEnemy.X = X;
@@ -844,7 +844,7 @@ namespace LongGame
                 {
                     Bitmap im = new Bitmap("i" + (i + 1) + ".png");
                     im.MakeTransparent(im.GetPixel(0, 0));
-                    pEnemy.Ideal.Add(im);
+                    pEnemy.Idle.Add(im);
                 }
                 for (i = 0; i < 5; i++)
                 {
@@ -911,18 +911,18 @@ namespace LongGame
                 }
                 if (Enemy[i].F == 1)
                 {
-                    if (Enemy[i].isIdeal == Enemy[i].Ideal.Count - 1)
+                    if (Enemy[i].isIdle == Enemy[i].Idle.Count - 1)
                     {
-                        Enemy[i].isIdeal = 0;
+                        Enemy[i].isIdle = 0;
                         Enemy[i].F += 1;
-                        for (j = 0; j < Enemy[i].Ideal.Count; j++)
+                        for (j = 0; j < Enemy[i].Idle.Count; j++)
                         {
-                            Enemy[i].Ideal[j].RotateFlip(RotateFlipType.RotateNoneFlipX);
+                            Enemy[i].Idle[j].RotateFlip(RotateFlipType.RotateNoneFlipX);
                         }
                     }
                     else
                     {
-                        Enemy[i].isIdeal += 1;
+                        Enemy[i].isIdle += 1;
                     }
                 }
                 if (Enemy[i].F == 2 && Enemy[i].Direction == 1)
@@ -945,18 +945,18 @@ namespace LongGame
                 }
                 if (Enemy[i].F == 3)
                 {
-                    if (Enemy[i].isIdeal == Enemy[i].Ideal.Count - 1)
+                    if (Enemy[i].isIdle == Enemy[i].Idle.Count - 1)
                     {
-                        Enemy[i].isIdeal = 0;
+                        Enemy[i].isIdle = 0;
                         Enemy[i].F = 0;
-                        for (j = 0; j < Enemy[i].Ideal.Count; j++)
+                        for (j = 0; j < Enemy[i].Idle.Count; j++)
                         {
-                            Enemy[i].Ideal[j].RotateFlip(RotateFlipType.RotateNoneFlipX);
+                            Enemy[i].Idle[j].RotateFlip(RotateFlipType.RotateNoneFlipX);
                         }
                     }
                     else
                     {
-                        Enemy[i].isIdeal += 1;
+                        Enemy[i].isIdle += 1;
                     }
                 }
             }
@@ -1022,7 +1022,7 @@ namespace LongGame
                 }
                 if (Enemy[i].F == 1)
                 {
-                    g2.DrawImage(Enemy[i].Ideal[Enemy[i].isIdeal], Enemy[i].X += ScrollX, Enemy[i].Y);
+                    g2.DrawImage(Enemy[i].Idle[Enemy[i].isIdle], Enemy[i].X += ScrollX, Enemy[i].Y);
                 }
                 if (Enemy[i].F == 2)
                 {
@@ -1030,7 +1030,7 @@ namespace LongGame
                 }
                 if (Enemy[i].F == 3)
                 {
-                    g2.DrawImage(Enemy[i].Ideal[Enemy[i].isIdeal], Enemy[i].X += ScrollX, Enemy[i].Y);
+                    g2.DrawImage(Enemy[i].Idle[Enemy[i].isIdle], Enemy[i].X += ScrollX, Enemy[i].Y);
                 }
                 if (Enemy[i].F == 4)
                 {
