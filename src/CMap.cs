@@ -13,7 +13,7 @@ namespace LongGame
         public List<Image>     MapFrames = new List<Image>();
         public List<Rectangle> rcS       = new List<Rectangle>();
         public List<Rectangle> rcD       = new List<Rectangle>();
-        public List<int>       GourndEdge= new List<int>();
+        public List<int>       GroundEdge= new List<int>();
         public List<int>       FlagFrames= new List<int>();
     }
 }
