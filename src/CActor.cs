@@ -9,9 +9,6 @@ namespace LongGame
         public List<Image>      HeroFrames = new List<Image>();
         public List<Rectangle>  rcS        = new List<Rectangle>();
 
-        /// <summary>
-        /// These are plain ints that start at zero; nothing here limits them to 0 or 1.
-        /// </summary>
         public int F, X, Y, isLeft, isRight, isJump, isUp, isDown, ithMap, OnGround, isFire, OldFlag;
         public Rectangle rcD;
     }

@@ -7,9 +7,6 @@ namespace LongGame
     public class CFire
     {
         public List<Rectangle> rcS=new List<Rectangle>();
-        /// <summary>
-        /// The ints and rcD stay zero until the caller sets them.
-        /// </summary>
         public int F, X, Y, Distance, Direction;
         public Rectangle rcD;
     }
